@@ -55,6 +55,8 @@ namespace Pyramid.States
 
             CompleteCurrentState();
             var statesFactory = container.Instantiate<T>();
+            previousUsedStateFactory = currentlyUsedStateFactory;
+            currentlyUsedStateFactory = statesFactory;
             CreateNewState(statesFactory);
         }
 
