@@ -92,17 +92,27 @@ namespace Pyramid.States.Tests
         }
 
         [Fact]
-        public void CreatePreviousStateReusesThePreviousFactoryOnce()
+        public void CreatePreviousStateGoesBackAndForthWithTheSameFactories()
         {
-            var root = StartAndSwitchToB();
+            var root = Start();
+            root.CreatePreviousState();
+            AssertLog();
+            Assert.True(root.IsStateActive<StateA>());
 
+            root.CreateNewState<StateBFactory>();
+            Part.Log.Clear();
             root.CreatePreviousState();
             AssertLog([.. EndB, .. StartA]);
             Assert.True(root.IsStateActive<StateA>());
 
             root.CreatePreviousState();
-            AssertLog();
+            Assert.True(root.IsStateActive<StateB>());
+            root.CreatePreviousState();
             Assert.True(root.IsStateActive<StateA>());
+            Assert.DoesNotContain("StateBFactory new", Part.Log);
+
+            root.ReturnToPreviousState();
+            Assert.True(root.IsStateActive<StateB>());
         }
 
         [Fact]

@@ -93,14 +93,15 @@ namespace Pyramid.States
         /// </summary>
         public void CreatePreviousState()
         {
-            if (currentlyUsedStateFactory == previousUsedStateFactory)
+            if (previousUsedStateFactory == null || currentlyUsedStateFactory == previousUsedStateFactory)
             {
                 return;
             }           
 
             CompleteCurrentState();
             CreateNewState(previousUsedStateFactory);
-            currentlyUsedStateFactory = previousUsedStateFactory;
+            (previousUsedStateFactory, currentlyUsedStateFactory) = (currentlyUsedStateFactory, previousUsedStateFactory);
+            (lastStateFactoryType, currentStateFactoryType) = (currentStateFactoryType, lastStateFactoryType);
         }
 
         public bool IsStateActive<T>() where T : CompositeComponent
