@@ -94,13 +94,8 @@ namespace Pyramid.States.Tests
         [Fact]
         public void CreatePreviousStateGoesBackAndForthWithTheSameFactories()
         {
-            var root = Start();
-            root.CreatePreviousState();
-            AssertLog();
-            Assert.True(root.IsStateActive<StateA>());
+            var root = StartAndSwitchToB();
 
-            root.CreateNewState<StateBFactory>();
-            Part.Log.Clear();
             root.CreatePreviousState();
             AssertLog([.. EndB, .. StartA]);
             Assert.True(root.IsStateActive<StateA>());
@@ -129,9 +124,10 @@ namespace Pyramid.States.Tests
         }
 
         [Fact]
-        public void ReturnToPreviousStateBeforeAnySwitchLogsAnErrorAndKeepsTheState()
+        public void GoingBackBeforeAnySwitchKeepsTheState()
         {
             var root = Start();
+            root.CreatePreviousState();
             var standardError = Console.Error;
             var error = new StringWriter();
             Console.SetError(error);

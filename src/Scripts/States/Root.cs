@@ -93,7 +93,7 @@ namespace Pyramid.States
         /// </summary>
         public void CreatePreviousState()
         {
-            if (previousUsedStateFactory == null || currentlyUsedStateFactory == previousUsedStateFactory)
+            if (previousUsedStateFactory == null)
             {
                 return;
             }           
